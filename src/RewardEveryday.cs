@@ -23,6 +23,7 @@ public class RewardEveryday : MonoBehaviour
     public void GetReward()
     {
         getSubscribeReward();
+        getRewardEveryDay();
     }
 
     public void getSubscribeReward()

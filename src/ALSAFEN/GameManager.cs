@@ -335,6 +335,7 @@ namespace ALSAFEN
                 SFXCheck.SetActive(false);
                 SFXStatus = 0;
             }
+            ShowBackground(PlayerPrefs.GetInt(ConstantsInGame.Background, 1));
         }
 
 
@@ -484,7 +485,22 @@ namespace ALSAFEN
 
         public void BackgroundButton_Onclick(int type)
         {
+            PlayerPrefs.SetInt(ConstantsInGame.Background, type);
+            ShowBackground(type);
+            if (SFXStatus == 1)
+                SoundManager.Instance.btnClick.Play();
+        }
 
+        /// <summary>
+        /// Background 1 or 2: its home tile, its check and its play button
+        /// </summary>
+        private void ShowBackground(int type)
+        {
+            menuBackgroundSpr.sprite = type == 2 ? homeTile_2 : homeTile_1;
+            bg1Check.SetActive(type != 2);
+            bg2Check.SetActive(type == 2);
+            playButton1.SetActive(type != 2);
+            playButton2.SetActive(type == 2);
         }
         public void PlayButton_Onclick()
         {
@@ -597,7 +613,7 @@ namespace ALSAFEN
                 inGameBackground.SetActive(true);
                 ResetGame();
                 levelGenerator.CloseLevel();
-                PackageButton_Onclick(packageLable.text, levelsLabel.text, levelStatus, levelContents);
+                PackageButton_Onclick(packageName, levelsLabel.text, levelStatus, levelContents);
 
             }
         }

@@ -398,6 +398,7 @@ namespace EasyMobile {
 
         public void BuyNonConsumable()
         {
+            InAppPurchasing.Purchase(EM_IAPConstants.Product_Remove_Ads);
         }
 
         public void Restore()
