@@ -131,7 +131,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void ResetAndReplayLayAFreshBoardAndEveryThirdFinishShowsAnInterstitial()
+    public void ResetAndReplayLayAFreshBoardAWorseReplayKeepsTheBestStarsAndEveryThirdFinishShowsAnInterstitial()
     {
         StartSignedIn();
         OpenLevel("Beginner", 1);
@@ -149,9 +149,13 @@ public class PlayTests : GameTest
         {
             Do("tap Replay");
             Assert.Equal(9, Board().Length);
+            DragWrongWord(words);
+            DragWrongWord(words);
             FinishLevel("Beginner", 1);
         }
         Assert.Equal(interstitials + 1, AppsFlyer.events.Count(e => e.Key == "ShowInterstitialAd"));
+        Assert.Contains("Quality \"Good!\"", Screen);
+        Assert.Equal(4, JsonHelper.FromJson<LevelStatus>(PlayerPrefs.GetString("Beginner 1"))[0].starNumber);
     }
 
     [Fact]
