@@ -27,18 +27,12 @@ namespace UnityEngine
         public void Stop() => playing = false;
     }
 
+    /// <summary>
+    /// There are no clips here: playing one shows nothing.
+    /// </summary>
     public class Animation : Behaviour
     {
-        /// <summary>
-        /// The stand-in's own: the name of the clip played last.
-        /// </summary>
-        public string lastPlayed { get; private set; }
-
-        public bool Play(string animation)
-        {
-            lastPlayed = animation;
-            return true;
-        }
+        public bool Play(string animation) => true;
     }
 
     public class SpriteRenderer : Component

@@ -25,19 +25,9 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
-
-        public static Vector3 up => new Vector3(0, 1, 0);
-
         public static Vector3 back => new Vector3(0, 0, -1);
 
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
-
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
         /// <summary>
         /// The angle between two directions in degrees, 0 to 180.
@@ -71,15 +61,11 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random random = new System.Random();
-
-        public static void InitState(int seed) => random = new System.Random(seed);
+        private static readonly System.Random random = new System.Random();
 
         /// <summary>
         /// An int from min up to but not including max.
         /// </summary>
         public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
-
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 }

@@ -217,19 +217,9 @@ namespace UnityEngine
 
         public Vector3 localPosition;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent => parentTransform;
 
         public int childCount => children.Count;
-
-        public Vector3 position
-        {
-            get { return (parentTransform is null ? Vector3.zero : parentTransform.position) + localPosition; }
-            set { localPosition = value - (parentTransform is null ? Vector3.zero : parentTransform.position); }
-        }
 
         /// <summary>
         /// The object's up direction, turned by its rotation about z.
