@@ -75,22 +75,7 @@ namespace Host
         /// <summary>
         /// The active object so named; of several, the last drawn, which lies on top.
         /// </summary>
-        public static GameObject Find(string name)
-        {
-            var found = new List<GameObject>();
-            foreach (GameObject root in Engine.Roots)
-                Collect(root.transform, found);
-            return found.LastOrDefault(gameObject => gameObject.name == name);
-        }
-
-        private static void Collect(Transform transform, List<GameObject> found)
-        {
-            if (!transform.gameObject.activeInHierarchy)
-                return;
-            found.Add(transform.gameObject);
-            for (int i = 0; i < transform.childCount; i++)
-                Collect(transform.GetChild(i), found);
-        }
+        public static GameObject Find(string name) => Engine.Roots.SelectMany(root => root.transform.GetComponentsInChildren<Transform>()).LastOrDefault(transform => transform.name == name)?.gameObject;
 
         /// <summary>
         /// A press and a release: a button's onClick when it takes taps, else the mouse messages.

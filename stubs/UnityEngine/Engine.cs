@@ -58,9 +58,7 @@ namespace UnityEngine
             Time.deltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
             time += Time.deltaTime;
             frameCount++;
-            var live = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray())
-                Collect(root.transform, live);
+            List<MonoBehaviour> live = roots.ToArray().SelectMany(root => root.transform.GetComponentsInChildren<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour behaviour in live)
                 if (!behaviour.started && Runs(behaviour))
                 {
@@ -82,15 +80,6 @@ namespace UnityEngine
         }
 
         private static bool Runs(MonoBehaviour behaviour) => behaviour.awoken && behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
-
-        private static void Collect(Transform transform, List<MonoBehaviour> live)
-        {
-            if (!transform.gameObject.activeInHierarchy)
-                return;
-            live.AddRange(transform.gameObject.components.OfType<MonoBehaviour>());
-            foreach (Transform child in transform.children)
-                Collect(child, live);
-        }
 
         internal static void Activate(Transform transform, bool active, bool first = true)
         {
