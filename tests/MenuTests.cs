@@ -101,7 +101,7 @@ public class MenuTests : GameTest
         Do("tap Play1");
         Do("tap Beginner");
         string screen = Screen;
-        Assert.Contains("Title \"Beginner 1\"", screen);
+        Assert.Contains("Title \"Beginner\"", screen);
         Assert.Contains("Level1 [button]\n      Stars: Star1 (star), Star2 (star_big), Star3 (star)", screen);
         Assert.Contains("Level2 [button]\n      Stars: Star1 (star), Star2 (star), Star3 (star_empty)", screen);
         Assert.Contains("Level3 [button]\n      Stars: Star1 (star_empty), Star2 (star_empty), Star3 (star_empty)", screen);

@@ -552,7 +552,7 @@ namespace ALSAFEN
         {
             packageUI.SetActive(false);
             packageLevelsUI.SetActive(true);
-            packageLable.text = levelsLabel;
+            packageLable.text = packageLabel;
             packageName = packageLabel;
             this.levelsLabel.text = levelsLabel;
             // Assumes levels has at least as many entries as levelStatus and that levelContents
@@ -613,7 +613,7 @@ namespace ALSAFEN
                 inGameBackground.SetActive(true);
                 ResetGame();
                 levelGenerator.CloseLevel();
-                PackageButton_Onclick(packageName, levelsLabel.text, levelStatus, levelContents);
+                PackageButton_Onclick(packageLable.text, levelsLabel.text, levelStatus, levelContents);
 
             }
         }
