@@ -36,8 +36,8 @@ public class RewardEveryday : MonoBehaviour
             {
                 // Both sides are cut to the date, so distance counts calendar days: 23:59
                 // yesterday to 00:01 today is 1.
-                var now = Convert.ToDateTime(DateTime.Now.ToShortDateString().ToString());
-                var compare_time = Convert.ToDateTime(DateTime.Parse(str_subscribe).ToShortDateString().ToString());
+                var now = Convert.ToDateTime(DateTime.Now.ToShortDateString());
+                var compare_time = Convert.ToDateTime(DateTime.Parse(str_subscribe).ToShortDateString());
                 TimeSpan ts = now.Subtract(compare_time);
                 int distance_ = ts.Days;
                 if (distance_ >= 1)
@@ -69,8 +69,8 @@ public class RewardEveryday : MonoBehaviour
         string str = PlayerPrefs.GetString("Reward_day_0");
         if (str != string.Empty)
         {
-            var now = Convert.ToDateTime(DateTime.Now.ToShortDateString().ToString());
-            var compare_time = Convert.ToDateTime(DateTime.Parse(str).ToShortDateString().ToString());
+            var now = Convert.ToDateTime(DateTime.Now.ToShortDateString());
+            var compare_time = Convert.ToDateTime(DateTime.Parse(str).ToShortDateString());
             TimeSpan ts = now.Subtract(compare_time);
             int distance_ = ts.Days;
             if (distance_ >= 7)

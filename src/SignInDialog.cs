@@ -24,41 +24,40 @@ public class SignInDialog :MonoBehaviour {
     }
     public void showImg()//Display the icon corresponding to the date
     {
-        // With no stored date, Days stays 0 and the day-1 icon shows.
-        int Days = 0;
-        string value = PlayerPrefs.GetString("Reward_day_" + 0);
+        // With no stored date, days stays 0 and the day-1 icon shows.
+        int days = 0;
+        string value = PlayerPrefs.GetString("Reward_day_0");
         if (value != string.Empty)
         {
             // Round-tripping through the short date string drops the time of day, so whole
             // calendar days are counted: stored 3rd 23:00, now 4th 01:00 gives 1.
-            System.DateTime nowtime = Convert.ToDateTime(DateTime.Now.ToShortDateString().ToString());
-            System.DateTime previoustime = Convert.ToDateTime(DateTime.Parse(value).ToShortDateString().ToString());
+            System.DateTime nowtime = Convert.ToDateTime(DateTime.Now.ToShortDateString());
+            System.DateTime previoustime = Convert.ToDateTime(DateTime.Parse(value).ToShortDateString());
             TimeSpan timeSpan = nowtime.Subtract(previoustime);
-            int days = timeSpan.Days;
-            Days = days;
+            days = timeSpan.Days;
         }
-        switch (Days)
+        switch (days)
         {
             case 0://day1
-                day_0.gameObject.SetActive(true);
+                day_0.SetActive(true);
                 break;
             case 1://day2
-                day_1.gameObject.SetActive(true);
+                day_1.SetActive(true);
                 break;
             case 2://day3
-                day_2.gameObject.SetActive(true);
+                day_2.SetActive(true);
                 break;
             case 3://day4
-                day_3.gameObject.SetActive(true);
+                day_3.SetActive(true);
                 break;
             case 4://day5
-                day_4.gameObject.SetActive(true);
+                day_4.SetActive(true);
                 break;
             case 5://day6
-                day_5.gameObject.SetActive(true);
+                day_5.SetActive(true);
                 break;
             case 6://day7
-                day_6.gameObject.SetActive(true);
+                day_6.SetActive(true);
                 break;
             // Offsets outside 0–6 show no day icon.
             default:
@@ -88,11 +87,11 @@ public class SignInDialog :MonoBehaviour {
         // Only a completed ad pays; other states leave the dialog open.
         if (state == AdFinishState.ADState_RewardedAdCompleted)
         {
-            string value = PlayerPrefs.GetString("Reward_day_" + 0);
+            string value = PlayerPrefs.GetString("Reward_day_0");
             if (value != string.Empty)
             {
-                System.DateTime nowtime = Convert.ToDateTime(DateTime.Now.ToShortDateString().ToString());
-                System.DateTime previoustime = Convert.ToDateTime(DateTime.Parse(value).ToShortDateString().ToString());
+                System.DateTime nowtime = Convert.ToDateTime(DateTime.Now.ToShortDateString());
+                System.DateTime previoustime = Convert.ToDateTime(DateTime.Parse(value).ToShortDateString());
                 TimeSpan timeSpan = nowtime.Subtract(previoustime);
                 // The offset indexes rewardDay directly: offset 2 pays 200 * 2 = 400 coins.
                 int days = timeSpan.Days;
@@ -115,11 +114,11 @@ public class SignInDialog :MonoBehaviour {
     }
     public void getReward()
     {
-        string value = PlayerPrefs.GetString("Reward_day_" + 0);
+        string value = PlayerPrefs.GetString("Reward_day_0");
         if (value != string.Empty)
         {
-            System.DateTime nowtime = Convert.ToDateTime(DateTime.Now.ToShortDateString().ToString());
-            System.DateTime previoustime = Convert.ToDateTime(DateTime.Parse(value).ToShortDateString().ToString());
+            System.DateTime nowtime = Convert.ToDateTime(DateTime.Now.ToShortDateString());
+            System.DateTime previoustime = Convert.ToDateTime(DateTime.Parse(value).ToShortDateString());
             TimeSpan timeSpan = nowtime.Subtract(previoustime);
             int days = timeSpan.Days;
             //Pay reward

@@ -369,7 +369,7 @@ namespace ALSAFEN
         {
             // Closing the wheel also removes the mini wheel button and its pending timed removal.
             Destroy(luckyUI);
-            base.CancelInvoke("DestroyMiniLuckBtn");
+            CancelInvoke("DestroyMiniLuckBtn");
             DestroyMiniLuckBtn();
             fadeImgUI.SetActive(false);
             if (SFXStatus == 1)
@@ -557,7 +557,7 @@ namespace ALSAFEN
             this.levelsLabel.text = levelsLabel;
             // Assumes levels has at least as many entries as levelStatus and that levelContents
             // has the same length.
-            for (int i = levelStatus.Length, j = 0; j < i; j++)
+            for (int j = 0; j < levelStatus.Length; j++)
                 levels[j].SetUp(levelStatus[j].unlock, levelStatus[j].starNumber, levelContents[j].group, levelContents[j].content);
             this.levelStatus = levelStatus;
             this.levelContents = levelContents;
@@ -788,8 +788,8 @@ namespace ALSAFEN
                     string sOpenDateTime = PlayerPrefs.GetString("Unclock_Time");
                     if (sOpenDateTime != null && sOpenDateTime != string.Empty)
                     {
-                        System.DateTime timeNow = System.Convert.ToDateTime(System.DateTime.Now.ToShortDateString().ToString());
-                        System.DateTime timeBefor = System.Convert.ToDateTime(System.DateTime.Parse(sOpenDateTime).ToShortDateString().ToString());
+                        System.DateTime timeNow = System.Convert.ToDateTime(System.DateTime.Now.ToShortDateString());
+                        System.DateTime timeBefor = System.Convert.ToDateTime(System.DateTime.Parse(sOpenDateTime).ToShortDateString());
                         System.TimeSpan timeDiff = timeNow.Subtract(timeBefor);
                         if (timeDiff.Days > 1)
                         {
@@ -841,8 +841,8 @@ namespace ALSAFEN
                                 string sOpenDateTime = PlayerPrefs.GetString("Unclock_Time");
                                 if (sOpenDateTime != null && sOpenDateTime != string.Empty)
                                 {
-                                    System.DateTime timeNow = System.Convert.ToDateTime(System.DateTime.Now.ToShortDateString().ToString());
-                                    System.DateTime timeBefor = System.Convert.ToDateTime(System.DateTime.Parse(sOpenDateTime).ToShortDateString().ToString());
+                                    System.DateTime timeNow = System.Convert.ToDateTime(System.DateTime.Now.ToShortDateString());
+                                    System.DateTime timeBefor = System.Convert.ToDateTime(System.DateTime.Parse(sOpenDateTime).ToShortDateString());
                                     System.TimeSpan timeDiff = timeNow.Subtract(timeBefor);
                                     if (timeDiff.Days > 1)
                                     {
@@ -1107,7 +1107,7 @@ namespace ALSAFEN
             watchAdsButton.SetActive(false);
             watchAdsText.SetActive(false);
             levelsButton.SetActive(true);
-            base.CancelInvoke("DestroyMiniLuckBtn");
+            CancelInvoke("DestroyMiniLuckBtn");
             DestroyMiniLuckBtn();
         }
 

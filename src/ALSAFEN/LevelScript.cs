@@ -86,8 +86,7 @@ namespace ALSAFEN
         {
             // Reset every star first so a repeated call keeps no earlier sprite. SetNativeSize
             // also undoes the larger size a big star set.
-            int loop = stars.Length;
-            for (int i = loop - 1; i >= 0; --i)
+            for (int i = stars.Length - 1; i >= 0; --i)
             {
                 stars[i].sprite = emptyStar;
                 stars[i].SetNativeSize();

@@ -87,7 +87,7 @@ namespace ALSAFEN
             }
             // Invoked by name, so renaming PlayResult stops it being called, with no compile
             // error.
-            base.Invoke("PlayResult", delayTime);
+            Invoke("PlayResult", delayTime);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace ALSAFEN
         /// False whenever packageIsUnlocked is false, even if saved prefs unlocked the package.
         /// Only otherwise is levelStatus read, and only LoadData fills it.
         /// </summary>
-        public bool IsClearance => this.packageIsUnlocked == true ? ((levelStatus[levelStatus.Length - 1].starNumber >= 1) ? true : false) : false;
+        public bool IsClearance => packageIsUnlocked && levelStatus[levelStatus.Length - 1].starNumber >= 1;
 
         /// <summary>
         /// Format the json file

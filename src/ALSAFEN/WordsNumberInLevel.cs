@@ -120,6 +120,6 @@ namespace ALSAFEN
         /// <summary>
         /// Mask field alphabet
         /// </summary>
-        public string Alphabet => this.alphabet + string.Empty;
+        public string Alphabet => alphabet.ToString();
     }
 }

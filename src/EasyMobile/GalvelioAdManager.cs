@@ -256,9 +256,7 @@ namespace EasyMobile {
 
         public void LoadSplashInterstitial()
         {
-            string adUnitId = "unexpected_platform";
-
-            adUnitId = androidOpenAdID;
+            string adUnitId = androidOpenAdID;
 
             // Create an interstitial.
             _interstitialAd = new InterstitialAd(adUnitId);
