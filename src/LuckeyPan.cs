@@ -74,7 +74,7 @@ public class LuckeyPan : MonoBehaviour {
             return;
         }
         isWatchAds = true;
-        GalvelioAdManager.instance.ShowRewardedAd("reward_spin");
+        GalvelioAdManager.instance.ShowRewardedAd(EventConst.RewardedAdCompleted_reward_spin);
     }
     public void OnClick()
     {

@@ -79,7 +79,7 @@ public class SignInDialog :MonoBehaviour {
     }
     public void watchVideo()
     {
-        GalvelioAdManager.instance.ShowRewardedAd("reward_login");
+        GalvelioAdManager.instance.ShowRewardedAd(EventConst.RewardedAdCompleted_reward_login);
     }
     void RewardAdsFinishCallBack(AdFinishState state)
     {

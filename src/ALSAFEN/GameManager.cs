@@ -293,7 +293,7 @@ namespace ALSAFEN
             // which reads the saved value.
             if (PlayerPrefs.GetInt("FirstGame") == 0)
             {
-                PlayerPrefs.SetInt("Coin", 10);
+                PlayerPrefs.SetInt(ConstantsInGame.Coin, 10);
                 homeCointText.text = inGameCointText.text = coin + string.Empty;
                 PlayerPrefs.SetInt("FirstGame", 1);
             }
@@ -312,9 +312,9 @@ namespace ALSAFEN
 
         private void CheckSetup()
         {
-            coin = PlayerPrefs.GetInt("Coin", 0);
+            coin = PlayerPrefs.GetInt(ConstantsInGame.Coin, 0);
             homeCointText.text = inGameCointText.text = coin + string.Empty;
-            if (PlayerPrefs.GetInt("BGM", 1) == 1)
+            if (PlayerPrefs.GetInt(ConstantsInGame.BGM, 1) == 1)
             {
                 BGMCheck.SetActive(true);
                 BGMStatus = 1;
@@ -325,7 +325,7 @@ namespace ALSAFEN
                 BGMCheck.SetActive(false);
                 BGMStatus = 0;
             }
-            if (PlayerPrefs.GetInt("SFX", 1) == 1)
+            if (PlayerPrefs.GetInt(ConstantsInGame.SFX, 1) == 1)
             {
                 SFXCheck.SetActive(true);
                 SFXStatus = 1;
@@ -449,14 +449,14 @@ namespace ALSAFEN
         {
             if (BGMCheck.activeInHierarchy)
             {
-                PlayerPrefs.SetInt("BGM", 0);
+                PlayerPrefs.SetInt(ConstantsInGame.BGM, 0);
                 BGMCheck.SetActive(false);
                 BGMStatus = 0;
                 SoundManager.Instance.menuBG.Stop();
             }
             else
             {
-                PlayerPrefs.SetInt("BGM", 1);
+                PlayerPrefs.SetInt(ConstantsInGame.BGM, 1);
                 BGMCheck.SetActive(true);
                 BGMStatus = 1;
                 SoundManager.Instance.menuBG.Play();
@@ -469,13 +469,13 @@ namespace ALSAFEN
         {
             if (SFXCheck.activeInHierarchy)
             {
-                PlayerPrefs.SetInt("SFX", 0);
+                PlayerPrefs.SetInt(ConstantsInGame.SFX, 0);
                 SFXCheck.SetActive(false);
                 SFXStatus = 0;
             }
             else
             {
-                PlayerPrefs.SetInt("SFX", 1);
+                PlayerPrefs.SetInt(ConstantsInGame.SFX, 1);
                 SFXCheck.SetActive(true);
                 SFXStatus = 1;
             }
@@ -755,7 +755,7 @@ namespace ALSAFEN
                 PlayerPrefs.SetInt("AllLevelNum", levelCount);
                 if (levelCount % 10 == 0)
                 {
-                    AFWrapper.TrackEvent("Level_" + levelCount.ToString(), "1");
+                    AFWrapper.TrackEvent(EventConst.Level + levelCount.ToString(), "1");
                 }
                 if (Advertising.IsRewardedAdReady())
                 {
@@ -945,7 +945,7 @@ namespace ALSAFEN
             if (!EndGame)
             {
                 isCompleted = false;
-                GalvelioAdManager.instance.ShowRewardedAd("reward_5");
+                GalvelioAdManager.instance.ShowRewardedAd(EventConst.RewardedAdCompleted_reward_5);
                 isGameManagerAds = true;
                 if (SFXStatus == 1)
                     SoundManager.Instance.btnClick.Play();
@@ -982,12 +982,12 @@ namespace ALSAFEN
                     // Affordability is checked against the saved coin value, but the deduction
                     // uses the in-memory coin; coins are taken only when a hint listener reports a
                     // hint was given.
-                    if (PlayerPrefs.GetInt("Coin") >= hintCoin)
+                    if (PlayerPrefs.GetInt(ConstantsInGame.Coin) >= hintCoin)
                     {
                         if (OnHint())
                             coin -= hintCoin;
                         homeCointText.text = inGameCointText.text = coin + string.Empty;
-                        PlayerPrefs.SetInt("Coin", coin);
+                        PlayerPrefs.SetInt(ConstantsInGame.Coin, coin);
                     }
                     else
                     {
@@ -1027,7 +1027,7 @@ namespace ALSAFEN
         {
             coin += _value;
             homeCointText.text = inGameCointText.text = coin + string.Empty;
-            PlayerPrefs.SetInt("Coin", coin);
+            PlayerPrefs.SetInt(ConstantsInGame.Coin, coin);
             receiveCoinText.text = "x " + _value.ToString();
             receiveCoinUI.SetActive(true);
             StartCoroutine(CloseReceiveCoinUI());
@@ -1055,7 +1055,7 @@ namespace ALSAFEN
             // isCompleted marks this as the level-end reward so the completion handler pays runNum
             // instead of watchAdsCoin.
             isCompleted = true;
-            GalvelioAdManager.instance.ShowRewardedAd("reward_level");
+            GalvelioAdManager.instance.ShowRewardedAd(EventConst.RewardedAdCompleted_reward_level);
             isGameManagerAds = true;
             watchAdsButton.SetActive(false);
             watchAdsText.SetActive(false);
@@ -1115,7 +1115,7 @@ namespace ALSAFEN
         {
             if (ProductID == "Free")
             {
-                GalvelioAdManager.instance.ShowRewardedAd("reward_5");
+                GalvelioAdManager.instance.ShowRewardedAd(EventConst.RewardedAdCompleted_reward_5);
                 isGameManagerAds = true;
             }
             else
@@ -1131,25 +1131,25 @@ namespace ALSAFEN
         {
             switch (productID)
             {
-                case "AddCoin_0.99":
+                case EM_IAPConstants.Product_AddCoin_0_99:
                     MoreCoin(240);
                     break;
-                case "AddCoin_2.99":
+                case EM_IAPConstants.Product_AddCoin_2_99:
                     MoreCoin(720);
                     break;
-                case "AddCoin_4.99":
+                case EM_IAPConstants.Product_AddCoin_4_99:
                     MoreCoin(1330);
                     break;
-                case "AddCoin_9.99":
+                case EM_IAPConstants.Product_AddCoin_9_99:
                     MoreCoin(2900);
                     break;
-                case "AddCoin_19.99":
+                case EM_IAPConstants.Product_AddCoin_19_99:
                     MoreCoin(6300);
                     break;
-                case "AddCoin_49.99":
+                case EM_IAPConstants.Product_AddCoin_49_99:
                     MoreCoin(17000);
                     break;
-                case "Subscription_5.99":
+                case EM_IAPConstants.Product_Subscription_5_99:
                     if (EasyMobile.InAppPurchasing.isSubscribedOwned())
                     {
                         shopSubscripBtn.SetActive(false);

@@ -67,7 +67,7 @@ namespace ALSAFEN
         /// </summary>
         public void PlayHintAnimation()
         {
-            anim.Play("hint_appear");
+            anim.Play(ConstantsInGame.Hint_Anim);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace ALSAFEN
                 letterSprite.enabled = true;
             }
 
-            anim.Play("result_appear");
+            anim.Play(ConstantsInGame.Result_Anim);
         }
     }
 }

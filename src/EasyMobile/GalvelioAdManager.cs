@@ -29,7 +29,7 @@ namespace EasyMobile {
         public string iosOpenAdID = "YOUR_IOS_AD_UNIT_ID";
         private InterstitialAd _interstitialAd;
 
-        private string rewardAdsEventStr = "RewardedAdCompleted";
+        private string rewardAdsEventStr = EventConst.RewardedAdCompleted;
 
         public string leaderboardName;
 
@@ -108,7 +108,7 @@ namespace EasyMobile {
 
         private void OnInterstitialAdCompleted(InterstitialAdNetwork arg1, AdLocation arg2)
         {
-            AFWrapper.TrackEvent("InterstitialAdCompleted", "1");
+            AFWrapper.TrackEvent(EventConst.InterstitialAdCompleted, "1");
             if (adsFinishListerner != null)
             {
                 adsFinishListerner(AdFinishState.ADState_InterstitialAdCompleted);
@@ -129,7 +129,7 @@ namespace EasyMobile {
 
         private void OnRewardedAdSkipped(RewardedAdNetwork arg1, AdLocation arg2)
         {
-            AFWrapper.TrackEvent("RewardedAdSkipped", "1");
+            AFWrapper.TrackEvent(EventConst.RewardedAdSkipped, "1");
             if (adsFinishListerner != null)
             {
                 adsFinishListerner(AdFinishState.ADState_RewardedAdSkipped);
@@ -142,15 +142,15 @@ namespace EasyMobile {
             {
                 // Names are compared case-sensitively and must match the IAP catalogue names
                 // exactly.
-                if (product.Name.Equals("Remove_Ads"))
+                if (product.Name.Equals(EM_IAPConstants.Product_Remove_Ads))
                 {
                     RemoveAds();
-                    AFWrapper.TrackEvent("RemoveAd", "1");
+                    AFWrapper.TrackEvent(EventConst.RemoveAd, "1");
                 }
-                else if (product.Name.Equals("Subscription_5.99"))
+                else if (product.Name.Equals(EM_IAPConstants.Product_Subscription_5_99))
                 {
                     SubscriptRemoveAds();
-                    AFWrapper.TrackEvent("Order_7d", "1");
+                    AFWrapper.TrackEvent(EventConst.Order_7d, "1");
                     if (purchaseCompleted != null)
                     {
                         purchaseCompleted(product.Name);
@@ -163,7 +163,7 @@ namespace EasyMobile {
                         purchaseCompleted(product.Name);
                         // The event name is built from the price, e.g. a price of "0.99" gives
                         // "Buy_0.99". It is sent only while purchaseCompleted has a subscriber.
-                        AFWrapper.TrackEvent("Buy_"+product.Price, "1");
+                        AFWrapper.TrackEvent(EventConst.Buy + product.Price, "1");
                     }
                 }
             }
@@ -286,7 +286,7 @@ namespace EasyMobile {
             if (_interstitialAd.IsLoaded())
             {
                 _interstitialAd.Show();
-                AFWrapper.TrackEvent("ShowSplashInterstitialAd", "1");
+                AFWrapper.TrackEvent(EventConst.ShowSplashInterstitialAd, "1");
             }
             else
             {
@@ -294,7 +294,7 @@ namespace EasyMobile {
                 {
                     splashInterstitialAdObj.SetActive(false);
                 }
-                AFWrapper.TrackEvent("MainScene", "1");
+                AFWrapper.TrackEvent(EventConst.MainScene, "1");
                 ShowBannerAd();
             }
         }
@@ -310,7 +310,7 @@ namespace EasyMobile {
             _interstitialAd.Destroy();
             _interstitialAd = null;
 
-            AFWrapper.TrackEvent("MainScene", "1");
+            AFWrapper.TrackEvent(EventConst.MainScene, "1");
             ShowBannerAd();
         }
 
@@ -328,7 +328,7 @@ namespace EasyMobile {
             if (Advertising.IsInterstitialAdReady())
             {
                 Advertising.ShowInterstitialAd();
-                AFWrapper.TrackEvent("ShowInterstitialAd", "1");
+                AFWrapper.TrackEvent(EventConst.ShowInterstitialAd, "1");
             }
         }
         #endregion
@@ -342,7 +342,7 @@ namespace EasyMobile {
             Advertising.LoadRewardedAd();
         }
 
-        public void ShowRewardedAd(string eventStr = "RewardedAdCompleted")
+        public void ShowRewardedAd(string eventStr = EventConst.RewardedAdCompleted)
         {
             // The name is stored before showing so OnRewardedAdCompleted reports under it. It
             // stays in effect for later completions until the next call changes it.
@@ -350,7 +350,7 @@ namespace EasyMobile {
             if (Advertising.IsRewardedAdReady())
             {
                 Advertising.ShowRewardedAd();
-                AFWrapper.TrackEvent("LoadRewardedAd", "1");
+                AFWrapper.TrackEvent(EventConst.LoadRewardedAd, "1");
             }
         }
         #endregion
