@@ -25,10 +25,10 @@ public class AFWrapper
 
     public static void TrackEvent(string eventName, string eventValues = "1") 
     {
-        Dictionary<string, string> valuesAddNewWord = new Dictionary<string, string>();
+        Dictionary<string, string> values = new Dictionary<string, string>();
         // The event name is also the key of its only parameter, with "1" as the default value.
-        valuesAddNewWord.Add(eventName, eventValues);
+        values.Add(eventName, eventValues);
 
-        AppsFlyer.trackRichEvent(eventName, valuesAddNewWord);
+        AppsFlyer.trackRichEvent(eventName, values);
     }
 }

@@ -20,7 +20,7 @@ namespace ALSAFEN
         public delegate bool Undo();
         public event Undo OnUndo;
 
-        private int runNum = 5; // Rewarded ads so tien
+        private int resultAdsCoin = 5; // Rewarded ads so tien
 
         // Get size range of array
         public int[,] G_3_rangeArray = new int[6, 3]
@@ -745,8 +745,8 @@ namespace ALSAFEN
                 // always runs on a first clear.
                 resultStar2.SetActive(true);
             }
-            runNum = 5; // tinh tien so tien x5
-            resultAdText.text = "x " + runNum;
+            resultAdsCoin = 5; // tinh tien so tien x5
+            resultAdText.text = "x " + resultAdsCoin;
             // check if current level is completed
             if (levelStatus[levelNumber - 1].starNumber == 0 && starNumber > 0)
             {
@@ -1001,15 +1001,15 @@ namespace ALSAFEN
         }
 
         /// <summary>
-        /// Ignores ad completions not started from this class. A level-end ad pays runNum (5); the
-        /// Free button and shop ad pay watchAdsCoin.
+        /// Ignores ad completions not started from this class. A level-end ad pays resultAdsCoin
+        /// (5); the Free button and shop ad pay watchAdsCoin.
         /// </summary>
         public void OnRewardAdCompleded()
         {
             if (!isGameManagerAds) return;
             if (isCompleted)
             {
-                MoreCoin(runNum);
+                MoreCoin(resultAdsCoin);
                 isCompleted = false;
             }
             else
@@ -1052,8 +1052,8 @@ namespace ALSAFEN
 
         public void WatchAdsBtn_Onclick()
         {
-            // isCompleted marks this as the level-end reward so the completion handler pays runNum
-            // instead of watchAdsCoin.
+            // isCompleted marks this as the level-end reward so the completion handler pays
+            // resultAdsCoin instead of watchAdsCoin.
             isCompleted = true;
             GalvelioAdManager.instance.ShowRewardedAd(EventConst.RewardedAdCompleted_reward_level);
             isGameManagerAds = true;
